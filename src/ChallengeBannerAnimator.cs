@@ -203,6 +203,7 @@ public class ChallengeBannerAnimator : MonoBehaviour {
 
     public void LaunchTicket()
     {
+        ticketLaunched = true;
         keysAnim.SetActive(true);
     }
 
