@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,6 +20,11 @@ public abstract class GameTest : IDisposable
     {
         Directory.CreateDirectory(dataPath);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+        Clean();
+    }
+
+    static void Clean()
+    {
         Engine.Reset();
         ResetPlayerData();
         PlayGamesPlatform.signInFails = false;
@@ -33,6 +37,7 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        Clean();
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
         Directory.Delete(dataPath, true);
     }
