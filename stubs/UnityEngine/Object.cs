@@ -77,7 +77,7 @@ namespace UnityEngine
         /// </summary>
         public T AddComponent<T>() where T : Component, new()
         {
-            if (typeof(T) != typeof(RectTransform) && typeof(UI.Graphic).IsAssignableFrom(typeof(T)) && !(transform is RectTransform))
+            if (typeof(UI.Graphic).IsAssignableFrom(typeof(T)) && !(transform is RectTransform))
                 AddComponent<RectTransform>();
 
             T component = new T();
