@@ -129,7 +129,7 @@ namespace UnityEngine
                 foreach (Component component in go.components)
                     if (component is Behaviour behaviour && behaviour.awoken && behaviour.enabled)
                         Call(behaviour, "OnDisable");
-                coroutines.ForEach(c => c.done |= c.owner.gameObject == go);
+                EndCoroutines(go);
             }
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf)
@@ -164,9 +164,17 @@ namespace UnityEngine
                 DestroyNow(child.gameObject);
             go.destroyed = true;
             objects.Remove(go);
-            coroutines.ForEach(c => c.done |= c.owner.gameObject == go);
+            EndCoroutines(go);
             if (go.transform.parent != null)
                 go.transform.parent.children.Remove(go.transform);
+        }
+
+        /// <summary>
+        /// Coroutines end when their object is deactivated or destroyed.
+        /// </summary>
+        static void EndCoroutines(GameObject go)
+        {
+            coroutines.ForEach(c => c.done |= c.owner.gameObject == go);
         }
 
         static bool Runs(Behaviour behaviour)
