@@ -102,10 +102,10 @@ public class SocialPlatforms : MonoBehaviour
         {
             Authenticate(() =>
             {
-                UpdateAchievementsProgress();
-                ShowLeaderboardUI();
                 enabled = true;
                 PlayerData.Instance.authError = false;
+                UpdateAchievementsProgress();
+                ShowLeaderboardUI();
             });
         }
         else
@@ -283,10 +283,10 @@ public class SocialPlatforms : MonoBehaviour
         {
             Authenticate(() =>
             {
-                UpdateAchievementsProgress();
-                ShowAchievementsUI();
                 enabled = true;
                 PlayerData.Instance.authError = false;
+                UpdateAchievementsProgress();
+                ShowAchievementsUI();
             });
         }
         else

@@ -57,7 +57,9 @@ public class CoinTests : GameTest
         // Under the magnet, contact leaves the coin to the magnet's pull.
         near.SendMessage("OnTriggerEnter2D", scene.player.GetComponent<BoxCollider2D>());
         Assert.Equal(0, PlayerData.Instance.currentType1ChallengeProgress);
-        Run(1.5f);
+        // The wait drawn is under 1 s, and the pull then covers 2/3 unit a second: after 3 s the
+        // coin, 2.83 away at first, is under 2 away for every draw, and not yet at the player.
+        Run(3);
         Assert.True(Vector3.Distance(near.transform.position, scene.player.transform.position) < 2);
         Run(8);
 

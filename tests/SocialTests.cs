@@ -40,6 +40,7 @@ public class SocialTests : GameTest
         Assert.Contains("Authenticated", shown);
         Assert.False(PlayerData.Instance.authError);
         Assert.True(scene.social.menuButtons[0].interactable);
+        Assert.Equal(0, scene.social.GetAchievementProgress("ACHIEVEMENT_ID_FIRST_RUN"));
         scene.social.UnlockAchievement("ACHIEVEMENT_ID_FIRST_RUN");
         Assert.Equal(100, ServiceProgress("ACHIEVEMENT_ID_FIRST_RUN"));
     }
