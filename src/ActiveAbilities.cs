@@ -62,7 +62,7 @@ public class ActiveAbilities : MonoBehaviour
     IEnumerator Boost()
     {
         GameManager.player.GetComponent<Animator>().Play("Fly");
-        GameManager.player.transform.rotation = Quaternion.Euler(GameManager.player.transform.rotation.x, 0, 0);
+        GameManager.player.transform.rotation = Quaternion.Euler(GameManager.player.transform.rotation.eulerAngles.x, 0, 0);
         GameManager.playerMovement.SetDragability(false);
         Camera.main.GetComponent<SmoothCamera>().SpeedUpCam();
         boostAnim.SetActive(true);
@@ -82,7 +82,8 @@ public class ActiveAbilities : MonoBehaviour
         while (true)
         {
             GameManager.playerMovement.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 30);
-            timer += Time.deltaTime;
+            // Counts the 0.05 s that each pass waits below, whatever the frame rate.
+            timer += 0.05f;
             // Alternates alpha between 0.5 and 1 every 0.05 s to make the player flash.
             pair = !pair;
 
@@ -130,7 +131,7 @@ public class ActiveAbilities : MonoBehaviour
     IEnumerator MinBoost()
     {
         GameManager.player.GetComponent<Animator>().Play("Fly");
-        GameManager.player.transform.rotation = Quaternion.Euler(GameManager.player.transform.rotation.x, 0, 0);
+        GameManager.player.transform.rotation = Quaternion.Euler(GameManager.player.transform.rotation.eulerAngles.x, 0, 0);
         GameManager.playerMovement.SetDragability(false);
         Camera.main.GetComponent<SmoothCamera>().SpeedUpCam();
         boostAnim.SetActive(true);
@@ -146,7 +147,7 @@ public class ActiveAbilities : MonoBehaviour
         while (true)
         {
             GameManager.playerMovement.GetComponent<Rigidbody2D>().velocity = new Vector2(0f, 30);
-            timer += Time.deltaTime;
+            timer += 0.05f;
             pair = !pair;
 
             if (pair)

@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class CategoryResizer : MonoBehaviour
 {
-    private Vector2 startingScale;
-    private Vector2 scaleDestination;
+    private Vector3 startingScale;
+    private Vector3 scaleDestination;
 
     float speed = 5;
 
@@ -20,7 +20,7 @@ public class CategoryResizer : MonoBehaviour
     {
         // Eases toward the target. Each frame closes about 5 × deltaTime of the gap, which is
         // about 8% at 60 fps.
-        transform.localScale = Vector2.Lerp(transform.localScale, scaleDestination,Time.deltaTime * speed);
+        transform.localScale = Vector3.Lerp(transform.localScale, scaleDestination,Time.deltaTime * speed);
     }
 
     public void PointerEnter()

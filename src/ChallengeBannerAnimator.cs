@@ -163,6 +163,12 @@ public class ChallengeBannerAnimator : MonoBehaviour {
         // and the reopen, then 0.125 s on a second update unless OpenBanner or CloseBanner sets a
         // new time.
         animationDuration = animationDuration / 4;
+        // Each update runs its own close, hold, ticket and reopen, so the last one's flags and
+        // timer are cleared.
+        finishedClosing = false;
+        finishedOpening = false;
+        closeHoldTimer = 0;
+        ticketLaunched = false;
         updateTriggered = true;
         updatedDescription = description;
         CloseBanner(animationDuration);

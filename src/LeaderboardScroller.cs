@@ -35,6 +35,9 @@ public class LeaderBoardScroller : MonoBehaviour
 
         if (Input.GetMouseButton(0))
         {
+            // A new press starts from where it lands, not from where the last one ended.
+            if (Input.GetMouseButtonDown(0))
+                lastPos = Input.mousePosition;
             // The value is old minus new, so dragging upward gives negative inertia. The move is
             // in pixels per frame and depends on frame rate.
             Vector2 diff = lastPos - Input.mousePosition;

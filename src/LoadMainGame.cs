@@ -144,6 +144,9 @@ public class LoadMainGame : MonoBehaviour
     //Have we ended?
     private bool ended;
 
+    //The running Unity Ads loading coroutine, kept so it can be stopped
+    private Coroutine unityAdsLoad;
+
     //Banner animating checker (so it's not opening multiple banners at the same time)
     private bool bannerAnimating;
 
@@ -285,7 +288,7 @@ public class LoadMainGame : MonoBehaviour
             {
 
                 //Start Unity Ads Loading Coroutine and Search for it...
-                StartCoroutine(UnityAdsLoad());
+                unityAdsLoad = StartCoroutine(UnityAdsLoad());
 
                 //If everything went OK, user can change Screen
                 canChangeScreen = true;
@@ -338,7 +341,7 @@ public class LoadMainGame : MonoBehaviour
                                 {
 
                                     //Stop  UnityAds Coroutine
-                                    StopCoroutine(UnityAdsLoad());
+                                    StopCoroutine(unityAdsLoad);
 
                                     //Save PlayerData...
                                     PlayerData.Instance.SaveGame();
@@ -348,7 +351,7 @@ public class LoadMainGame : MonoBehaviour
 
 
                                 //Stop  UnityAds Coroutine
-                                StopCoroutine(UnityAdsLoad());
+                                StopCoroutine(unityAdsLoad);
 
                                 //Start Coroutine and show Ad...(IF POSSIBLE...)
                                 StartCoroutine(ShowAdMobAd());
@@ -361,7 +364,7 @@ public class LoadMainGame : MonoBehaviour
                             else
                             {
                                 //Stop  UnityAds Coroutine
-                                StopCoroutine(UnityAdsLoad());
+                                StopCoroutine(unityAdsLoad);
 
                                 //Save PlayerData...
                                 PlayerData.Instance.SaveGame();
@@ -502,9 +505,10 @@ public class LoadMainGame : MonoBehaviour
 
 
             //Start Unity Ads Loading Coroutine and Search for it...
-            StartCoroutine(UnityAdsLoad());
+            unityAdsLoad = StartCoroutine(UnityAdsLoad());
 
-
+            // Set here too, so Update does not start the loader again next frame.
+            canChangeScreen = true;
         }
     }
 

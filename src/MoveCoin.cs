@@ -109,7 +109,7 @@ public class MoveCoin : MonoBehaviour
             timer -= Time.deltaTime;
             if (timer > 0)
             {
-                transform.position += new Vector3((float)( horizontalMovementDirection * horizontalMovementAmplitude * Time.deltaTime) , 5 * Time.deltaTime, 1);
+                transform.position += new Vector3((float)( horizontalMovementDirection * horizontalMovementAmplitude * Time.deltaTime) , 5 * Time.deltaTime, Time.deltaTime);
             }
             else
             {

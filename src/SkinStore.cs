@@ -220,7 +220,7 @@ public class SkinStore : MonoBehaviour
 
         if (anim >= 1f)
         {
-            popUpMask.sizeDelta = new Vector2(popUpMask.sizeDelta.x, 550);
+            popUpMask.sizeDelta = new Vector2(popUpMask.sizeDelta.x, 348);
             upScroll.localPosition = new Vector2(0, 25 + 325);
             downScroll.localPosition = new Vector2(0, -25 - 325);
             // A tap outside can close the pop-up only once it is fully open. ClickedOutside turns
@@ -310,7 +310,7 @@ public class SkinStore : MonoBehaviour
         {
             descriptionMask.sizeDelta = new Vector2(0, descriptionMask.sizeDelta.y);
             leftScroll.localPosition = new Vector2(-30,leftScroll.localPosition.y);
-            rightScroll.localPosition = new Vector2(30,leftScroll.localPosition.y);
+            rightScroll.localPosition = new Vector2(30,rightScroll.localPosition.y);
             closeDescriptionPanelAnim = false;
             // The old description is hidden only once fully closed, then the new one opens.
             descriptions[lastSkinIndex].SetActive(false);
@@ -333,7 +333,7 @@ public class SkinStore : MonoBehaviour
         {
             descriptionMask.sizeDelta = new Vector2(350 * 2, descriptionMask.sizeDelta.y);
             leftScroll.localPosition = new Vector2(-230*2, leftScroll.localPosition.y);
-            rightScroll.localPosition = new Vector2(230*2, leftScroll.localPosition.y);
+            rightScroll.localPosition = new Vector2(230*2, rightScroll.localPosition.y);
             leftArrow.interactable = true;
             rightArrow.interactable = true;
             openDescriptionPanelAnim = false;

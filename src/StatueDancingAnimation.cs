@@ -46,6 +46,7 @@ public class StatueDancingAnimation : MonoBehaviour
         spriteIndex = 0;
         spriteChangeTimer = 0;
         sr = GetComponent<SpriteRenderer>();
+        sr.sprite = spritesList[spriteIndex];
         animationEnabled = true;
     }
 }

@@ -44,7 +44,10 @@ public class AbilityTests : GameTest
         Assert.Equal(30, scene.player.GetComponent<Rigidbody2D>().velocity.y);
         Assert.Equal(20, abilities.GetComponent<SpriteRenderer>().sortingOrder);
 
-        Run(4);
+        // The boost lasts about one second.
+        Run(0.9f);
+        Assert.True(PlayerPassesHazards());
+        Run(0.6f);
 
         Assert.False(PlayerPassesHazards());
         Assert.Equal(0, scene.player.GetComponent<Rigidbody2D>().velocity.y);
@@ -85,7 +88,7 @@ public class AbilityTests : GameTest
         GameManager.playerMovement.reviving = true;
         abilities.UseMinBoost();
         Assert.True(PlayerPassesHazards());
-        Run(2);
+        Run(1);
         Assert.False(GameManager.playerMovement.reviving);
         Assert.False(PlayerPassesHazards());
         Assert.Equal(2, PlayerData.Instance.activeQuantity[ActiveType.Boost]);

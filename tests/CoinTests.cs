@@ -21,10 +21,12 @@ public class CoinTests : GameTest
     [Fact]
     public void DriftingCoinFliesToTheHudAndCreditsOnce()
     {
-        Coin("Coin", false, new Vector3(0, 0, 0));
+        MoveCoin coin = Coin("Coin", false, new Vector3(0, 0, 0));
 
         Run(0.5f);
         Assert.Equal(0, PlayerData.Instance.coins);
+        // The drift moves by time, not by frame, in depth as well.
+        Assert.InRange(coin.transform.position.z, 0, 1);
         Run(3);
 
         Assert.Equal(1, PlayerData.Instance.coins);

@@ -105,6 +105,9 @@ public class ResultsTests : GameTest
         Assert.Equal("Pick up 50 coins [bar 0]", scene.BannerShown(0));
         Assert.Equal("Use a magnet [bar 0]", scene.BannerShown(1));
         Assert.Equal("Change your look [bar 0]", scene.BannerShown(2));
+        // Each update ends only when its banner has opened again.
+        Assert.Equal(730, ((RectTransform)scene.banners[0].transform.GetChild(0)).sizeDelta.x);
+        Assert.Equal(730, ((RectTransform)scene.banners[1].transform.GetChild(0)).sizeDelta.x);
         Assert.Equal(1.2f, PlayerData.Instance.multiplier, 4);
         Assert.Equal("x1.2", scene.multiplierText.text);
         Assert.False(scene.keys.activeSelf);

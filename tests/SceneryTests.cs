@@ -44,8 +44,9 @@ public class SceneryTests : GameTest
             GameScene.Ui("Entry" + i, scroller.container.transform).transform.localPosition = new Vector3(0, -200 * i, 0);
         Engine.Step(frameTime);
 
-        // Dragging the pointer down by 20 a frame moves the arch up by 20 a frame.
-        for (int frame = 1; frame <= 20; frame++)
+        // Pressed at 0, then dragging the pointer down by 20 a frame moves the arch up by 20 a
+        // frame.
+        for (int frame = 0; frame <= 20; frame++)
             Engine.Step(frameTime, true, new Vector3(0, -20 * frame, 0));
         Assert.Equal(400, scroller.arch.transform.localPosition.y);
 
@@ -62,6 +63,10 @@ public class SceneryTests : GameTest
         Run(0.2f);
         Assert.Equal(rest, scroller.arch.transform.localPosition.y);
         Assert.Equal(1, scroller.arch.transform.childCount);
+
+        // A new press somewhere else starts a new drag there, with no jump across the gap.
+        Engine.Step(frameTime, true, new Vector3(0, 300, 0));
+        Assert.Equal(rest, scroller.arch.transform.localPosition.y);
     }
 
     [Fact]

@@ -89,6 +89,7 @@ public class StoreTests : GameTest
         store.OpenSkinPopUp();
         Run(0.4f);
         Assert.Equal(1, store.popUp.alpha);
+        Assert.Equal(348, store.popUpMask.sizeDelta.y);
         Assert.True(store.skinToShow[1].activeSelf);
         Assert.True(store.outOfBoundButton.GetComponent<Button>().interactable);
 

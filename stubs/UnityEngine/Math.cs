@@ -107,6 +107,26 @@ namespace UnityEngine
                 w = cy * cx * cz + sy * sx * sz
             };
         }
+
+        /// <summary>
+        /// The x, y and z degrees, each in 0 to 360, that Euler turns into this rotation.
+        /// </summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                double sinX = Math.Max(-1, Math.Min(1, 2 * (w * x - y * z)));
+                double ex = Math.Asin(sinX);
+                double ey = Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y));
+                double ez = Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z));
+                return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
+            }
+        }
+
+        static float Degrees(double radians)
+        {
+            return (float)((radians * 180 / Math.PI + 360) % 360);
+        }
     }
 
     public struct Color
