@@ -310,16 +310,6 @@ namespace UnityEngine
             return coroutine;
         }
 
-        /// <summary>
-        /// Stops only a coroutine started with this same enumerator object.
-        /// </summary>
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in Engine.coroutines)
-                if (coroutine.routine == routine)
-                    coroutine.done = true;
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null)
