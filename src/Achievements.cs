@@ -59,14 +59,14 @@ public class Achievements
             // Service percent (0–100) scaled to a 0–1 fraction like newProgress. Unknown progress
             // comes back as -1, giving -0.01, so the checks below send nothing.
             float lastProgress = SocialPlatforms.Instance.GetAchievementProgress(coinAchievementsID[i])/100;
-            float newProgress = (float)PlayerData.Instance.totalCoins / (float)coinRanges[i];
+            float newProgress = (float)PlayerData.Instance.totalCoins / coinRanges[i];
             // The local total is behind the service. The total is rebuilt from the service value:
             // 40% of 100000 is 40000, plus this run's coins. The corrected total carries into the
             // later, larger tiers.
             if (newProgress < lastProgress)
             {
                 PlayerData.Instance.totalCoins = (int)(lastProgress*coinRanges[i]) + runCoins;
-                newProgress = (float)PlayerData.Instance.totalCoins / (float)coinRanges[i];
+                newProgress = (float)PlayerData.Instance.totalCoins / coinRanges[i];
             }
 
             if (newProgress > lastProgress && lastProgress >= 0)
@@ -85,11 +85,11 @@ public class Achievements
         for (int i = 0; i < altitudeRanges.Length; i++)
         {
             float lastProgress = SocialPlatforms.Instance.GetAchievementProgress(altitudeAchievementsID[i])/100;
-            float newProgress = (float)PlayerData.Instance.totalAltitude / (float)altitudeRanges[i];
+            float newProgress = (float)PlayerData.Instance.totalAltitude / altitudeRanges[i];
             if (newProgress < lastProgress)
             {
                 PlayerData.Instance.totalAltitude = (int)(lastProgress * altitudeRanges[i]) + altitudeValue;
-                newProgress = (float)PlayerData.Instance.totalAltitude / (float)altitudeRanges[i];
+                newProgress = (float)PlayerData.Instance.totalAltitude / altitudeRanges[i];
             }
 
             if (newProgress > lastProgress && lastProgress >= 0)
@@ -106,12 +106,12 @@ public class Achievements
         for (int i = 0; i < playSessionsRanges.Length; i++)
         {
             float lastProgress = SocialPlatforms.Instance.GetAchievementProgress(playSessionsAchievementsID[i])/100;
-            float newProgress = (float)PlayerData.Instance.totalPlaySessions / (float)playSessionsRanges[i];
+            float newProgress = (float)PlayerData.Instance.totalPlaySessions / playSessionsRanges[i];
 
             if (newProgress < lastProgress)
             {
                 PlayerData.Instance.totalPlaySessions = (int)(lastProgress * playSessionsRanges[i]) + 1;
-                newProgress = (float)PlayerData.Instance.totalPlaySessions / (float)playSessionsRanges[i];
+                newProgress = (float)PlayerData.Instance.totalPlaySessions / playSessionsRanges[i];
             }
 
             if (newProgress > lastProgress && lastProgress >= 0)
@@ -142,12 +142,12 @@ public class Achievements
         for (int i = 0; i < enemiesSlainRanges.Length; i++)
         {
             float lastProgress = SocialPlatforms.Instance.GetAchievementProgress(enemiesSlainAchievementsID[i])/100;
-            float newProgress = (float)PlayerData.Instance.totalEnemiesSlain/ (float)enemiesSlainRanges[i];
+            float newProgress = (float)PlayerData.Instance.totalEnemiesSlain/ enemiesSlainRanges[i];
 
             if (newProgress < lastProgress)
             {
                 PlayerData.Instance.totalEnemiesSlain = (int)(lastProgress * enemiesSlainRanges[i]) + 1;
-                newProgress = (float)PlayerData.Instance.totalEnemiesSlain / (float)enemiesSlainRanges[i];
+                newProgress = (float)PlayerData.Instance.totalEnemiesSlain / enemiesSlainRanges[i];
             }
 
             if (newProgress > lastProgress && lastProgress >= 0)
@@ -171,11 +171,11 @@ public class Achievements
         for (int i = 0; i < boostUsesRanges.Length; i++)
         {
             float lastProgress = SocialPlatforms.Instance.GetAchievementProgress(boostUsesAchievementsID[i])/100;
-            float newProgress = (float)PlayerData.Instance.boostUses / (float)boostUsesRanges[i];
+            float newProgress = (float)PlayerData.Instance.boostUses / boostUsesRanges[i];
             if (newProgress < lastProgress)
             {
                 PlayerData.Instance.boostUses = (int)(lastProgress * boostUsesRanges[i]) + 1;
-                newProgress = (float)PlayerData.Instance.boostUses / (float)boostUsesRanges[i];
+                newProgress = (float)PlayerData.Instance.boostUses / boostUsesRanges[i];
             }
 
             if (newProgress > lastProgress && lastProgress >= 0)
@@ -195,11 +195,11 @@ public class Achievements
         for (int i = 0; i < hittedRanges.Length; i++)
         {
             float lastProgress = SocialPlatforms.Instance.GetAchievementProgress(hittedAchievementsID[i])/100;
-            float newProgress = (float)PlayerData.Instance.hittedTimes / (float)hittedRanges[i];
+            float newProgress = (float)PlayerData.Instance.hittedTimes / hittedRanges[i];
             if (newProgress < lastProgress)
             {
                 PlayerData.Instance.hittedTimes = (int)(lastProgress * hittedRanges[i]) + 1;
-                newProgress = (float)PlayerData.Instance.hittedTimes / (float)hittedRanges[i];
+                newProgress = (float)PlayerData.Instance.hittedTimes / hittedRanges[i];
             }
 
             if (newProgress > lastProgress && lastProgress >= 0)
@@ -222,11 +222,11 @@ public class Achievements
         for (int i = 0; i < coinRanges.Length; i++)
         {
             float lastProgress = SocialPlatforms.Instance.GetAchievementProgress(coinSpentAchievementsID[i])/100;
-            float newProgress = (float)PlayerData.Instance.totalSpentCoins / (float)coinRanges[i];
+            float newProgress = (float)PlayerData.Instance.totalSpentCoins / coinRanges[i];
             if (newProgress < lastProgress)
             {
                 PlayerData.Instance.totalSpentCoins = (int)(lastProgress * coinRanges[i]) + amount;
-                newProgress = (float)PlayerData.Instance.totalSpentCoins / (float)coinRanges[i];
+                newProgress = (float)PlayerData.Instance.totalSpentCoins / coinRanges[i];
             }
 
             if (newProgress > lastProgress && lastProgress >= 0)

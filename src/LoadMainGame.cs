@@ -683,7 +683,7 @@ public class LoadMainGame : MonoBehaviour
             case 1:
                 {
 
-                    (c1bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta = new Vector2(((float)type1ChallengeProgress / (float)ChallengesCounter.Instance.type1Challenges[type1ChallengeIndex].quantity) * 557.0f, (c1bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta.y);
+                    (c1bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta = new Vector2(((float)type1ChallengeProgress / ChallengesCounter.Instance.type1Challenges[type1ChallengeIndex].quantity) * 557.0f, (c1bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta.y);
                     c1bannerInfo.transform.GetChild(2).GetComponent<Text>().text = ChallengesCounter.Instance.type1Descriptions[type1ChallengeIndex];
                     // Resets the description box to a fixed 454 by 129 each time the screen is
                     // enabled.
@@ -694,7 +694,7 @@ public class LoadMainGame : MonoBehaviour
             case 2:
                 {
 
-                    (c2bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta = new Vector2(((float)type2ChallengeProgress / (float)ChallengesCounter.Instance.type2Challenges[type2ChallengeIndex].quantity) * 557.0f, (c2bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta.y);
+                    (c2bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta = new Vector2(((float)type2ChallengeProgress / ChallengesCounter.Instance.type2Challenges[type2ChallengeIndex].quantity) * 557.0f, (c2bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta.y);
                     c2bannerInfo.transform.GetChild(2).GetComponent<Text>().text = ChallengesCounter.Instance.type2Descriptions[type2ChallengeIndex];
                     c2bannerInfo.transform.GetChild(2).GetComponent<RectTransform>().sizeDelta = new Vector2(454.0f, 129.0f);
 
@@ -703,7 +703,7 @@ public class LoadMainGame : MonoBehaviour
             case 3:
                 {
 
-                    (c3bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta = new Vector2(((float)type3ChallengeProgress / (float)ChallengesCounter.Instance.type3Challenges[type3ChallengeIndex].quantity) * 557.0f, (c3bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta.y);
+                    (c3bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta = new Vector2(((float)type3ChallengeProgress / ChallengesCounter.Instance.type3Challenges[type3ChallengeIndex].quantity) * 557.0f, (c3bannerInfo.transform.GetChild(1) as RectTransform).sizeDelta.y);
                     c3bannerInfo.transform.GetChild(2).GetComponent<Text>().text = ChallengesCounter.Instance.type3Descriptions[type3ChallengeIndex];
                     c3bannerInfo.transform.GetChild(2).GetComponent<RectTransform>().sizeDelta = new Vector2(454.0f, 129.0f);
 

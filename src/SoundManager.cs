@@ -153,7 +153,7 @@ public class SoundManager : MonoBehaviour
         for (int i = 0; i < steps; i++)
         {
              // Transition percentage here
-            transitionPercentage = (float)i / (float)steps;
+            transitionPercentage = (float)i / steps;
             weights[0] = 1f - transitionPercentage;
             weights[1] = transitionPercentage;
 
