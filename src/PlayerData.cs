@@ -230,13 +230,11 @@ public class PlayerData
     {
         // Add throws on an existing key, so this must only run on empty dictionaries. Every enum
         // value starts at 0.
-        Array values = Enum.GetValues(typeof(ActiveType));
-        foreach (ActiveType activeType in values)
+        foreach (ActiveType activeType in Enum.GetValues(typeof(ActiveType)))
         {
             activeQuantity.Add(activeType, 0);
         }
-        Array values2 = Enum.GetValues(typeof(PassiveSkills));
-        foreach (PassiveSkills passiveSkill in values2)
+        foreach (PassiveSkills passiveSkill in Enum.GetValues(typeof(PassiveSkills)))
         {
             passiveQuantity.Add(passiveSkill, 0);
         }

@@ -53,8 +53,7 @@ public class SoundManager : MonoBehaviour
         bgmSource.volume = bgmLayerSource.volume = 0.15f * PlayerPrefs.GetInt("musicVolume");
 
         // Range(0, 5) excludes 5, so bgm and bgmLayer each need five clips, paired by index.
-        int rnd = Random.Range(0, 5);
-        bgmIndex = rnd;
+        bgmIndex = Random.Range(0, 5);
         bgmSource.clip = bgm[bgmIndex];
         bgmLayerSource.clip = bgmLayer[bgmIndex];
         bgmSource.Play();
