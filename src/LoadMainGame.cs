@@ -323,7 +323,7 @@ public class LoadMainGame : MonoBehaviour
 
                     if (shakeTimer >= shakeDuration)
                     {
-                        if (shakeTimer >= (shakeDuration * 2.5f))
+                        if (shakeTimer >= shakeDuration * 2.5f)
                         {
 
                             //Count this play before leaving the results screen
@@ -411,9 +411,9 @@ public class LoadMainGame : MonoBehaviour
         closeHandsStartTime = Time.time;
 
         //Start closing the banners
-        c1Animator.CloseBanner((((openingTime / 3) - 0.1f)));
-        c2Animator.CloseBanner((((openingTime / 3) - 0.1f)));
-        c3Animator.CloseBanner((((openingTime / 3) - 0.1f)));
+        c1Animator.CloseBanner((openingTime / 3) - 0.1f);
+        c2Animator.CloseBanner((openingTime / 3) - 0.1f);
+        c3Animator.CloseBanner((openingTime / 3) - 0.1f);
     }
 
     /// <summary>
@@ -499,7 +499,7 @@ public class LoadMainGame : MonoBehaviour
         }
 
         //If none of the challenges needsToUpdate...
-        if ((!c1Animator.ChallengeNeedsUpdate && !c2Animator.ChallengeNeedsUpdate && !c3Animator.ChallengeNeedsUpdate))
+        if (!c1Animator.ChallengeNeedsUpdate && !c2Animator.ChallengeNeedsUpdate && !c3Animator.ChallengeNeedsUpdate)
         {
             someChallengesNeedUpdate = false;
 
@@ -542,9 +542,9 @@ public class LoadMainGame : MonoBehaviour
         if (rightHand.localPosition.x > 941.0f && !bannerOpenAnimationLaunched)
         {
 
-            c1Animator.OpenBanner(openingTime - ((Time.time - startTime)));
-            c3Animator.OpenBanner(openingTime - ((Time.time - startTime)));
-            c2Animator.OpenBanner(openingTime - ((Time.time - startTime)));
+            c1Animator.OpenBanner(openingTime - (Time.time - startTime));
+            c3Animator.OpenBanner(openingTime - (Time.time - startTime));
+            c2Animator.OpenBanner(openingTime - (Time.time - startTime));
             bannerOpenAnimationLaunched = true;
         }
 
@@ -903,9 +903,9 @@ public class LoadMainGame : MonoBehaviour
 
     }
 
-    private void HandleShowResult(ShowResult obj)
+    private void HandleShowResult(ShowResult result)
     {
-        switch (obj)
+        switch (result)
         {
             case ShowResult.Failed:
                 {
